@@ -1,0 +1,12 @@
+using System.CodeDom.Compiler;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+
+public class BillingCONST
+{
+	/// <summary>
+	/// Java package name of the Android store plugin.
+	/// </summary>
+	public static string PLUGIN_PKG = "com.seltalio.androidstorekit";
+}

@@ -1,0 +1,163 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Diagnostics.CodeAnalysis;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Security.Cryptography;
+using System.Text;
+using UnityEngine;
+
+/// <summary>
+/// Stores serialized batches as files sessionpath0, sessionpath1, ... under persistentDataPath.
+/// Each file carries a SHA-1 over the key bytes followed by the payload.
+/// </summary>
+public class CommandCenterFileManager
+{
+	private FileStream logFile;
+
+	private static CommandCenterFileManager _commandCenterFileManager;
+
+	private static string SecretKey = "###";
+
+	private CommandCenterFileManager()
+	{
+	}
+
+	public static CommandCenterFileManager getInstance()
+	{
+		if (_commandCenterFileManager == null)
+		{
+			_commandCenterFileManager = new CommandCenterFileManager();
+		}
+		return _commandCenterFileManager;
+	}
+
+	private static string GetSaveDataPathSession(int locationNumber)
+	{
+		// For example, locationNumber 2 gives "<persistentDataPath>/sessionpath2".
+		string text = Application.persistentDataPath + "/sessionpath" + Convert.ToString(locationNumber);
+		return text;
+	}
+
+	private static bool ArraysAreEqual<T>(T[] a, T[] b)
+	{
+		if (a == null && b == null)
+		{
+			return true;
+		}
+		if (a.Length != b.Length)
+		{
+			return false;
+		}
+		for (int i = 0; i < a.Length; i++)
+		{
+			if (!object.Equals(a[i], b[i]))
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// File layout: int32 hash length, hash bytes, int32 payload length, UTF-8 payload. Throws
+	/// IOException when the stored hash differs from the one recomputed over key plus payload.
+	/// </summary>
+	private static string LoadSession(string path)
+	{
+		string s = SecretKey;
+		byte[] bytes = Encoding.UTF8.GetBytes(s);
+		FileStream input = new FileStream(path, FileMode.Open);
+		BinaryReader binaryReader = new BinaryReader(input);
+		int count = binaryReader.ReadInt32();
+		byte[] a = binaryReader.ReadBytes(count);
+		int count2 = binaryReader.ReadInt32();
+		byte[] b = binaryReader.ReadBytes(count2);
+		binaryReader.Close();
+		byte[] array = new byte[bytes.Length + b.Length];
+		Array.Copy(bytes, array, bytes.Length);
+		Array.Copy(b, 0, array, bytes.Length, b.Length);
+		SHA1 sHA = SHA1.Create();
+		byte[] b2 = sHA.ComputeHash(array);
+		if (!ArraysAreEqual(b2, a))
+		{
+			int num = path.LastIndexOf('/');
+			if (num >= 0 && num < path.Length - 1)
+			{
+				num++;
+				path.Substring(num);
+			}
+			throw new IOException("Data is corrupted");
+		}
+		return Encoding.UTF8.GetString(b);
+	}
+
+	private static void SaveSession(string dataString, string path)
+	{
+		byte[] bytes = Encoding.UTF8.GetBytes(dataString);
+		int num = 0;
+		int num2 = bytes.Length;
+		byte[] bytes2 = Encoding.UTF8.GetBytes(SecretKey);
+		// The key bytes go before the payload in the hashed buffer. LoadSession builds its buffer
+		// in the same order, or every file would read as corrupted.
+		byte[] array = new byte[bytes2.Length + num2];
+		Array.Copy(bytes2, array, bytes2.Length);
+		Array.Copy(bytes, num, array, bytes2.Length, num2);
+		SHA1 sHA = SHA1.Create();
+		byte[] value = sHA.ComputeHash(array);
+		// FileMode.Create overwrites any file already at this path.
+		FileStream output = new FileStream(path, FileMode.Create);
+		BinaryWriter binaryWriter = new BinaryWriter(output);
+		binaryWriter.Write(value.Length);
+		binaryWriter.Write(value);
+		binaryWriter.Write(num2);
+		binaryWriter.Write(bytes, num, num2);
+		output.Close();
+	}
+
+	public void saveSessionToDisk(CommandCenterSessionContainer session)
+	{
+		string dataString = LitJson.JsonMapper.ToJson(session);
+		// Writes to the first free index, so saved batches form an unbroken run starting at 0.
+		SaveSession(dataString, GetSaveDataPathSession(getAvailableSessionNo()));
+	}
+
+	public string loadSessionJSON_FromDisk()
+	{
+		// Reads the highest index, so batches are resent newest first. With no files saved, the
+		// index is -1 and opening the file throws.
+		string result = LoadSession(GetSaveDataPathSession(getAvailableSessionNo() - 1));
+		return result;
+	}
+
+	public bool areSessionAvailableOnDisk()
+	{
+		// Only index 0 is checked, which relies on the run starting at 0 without gaps.
+		if (File.Exists(GetSaveDataPathSession(0)))
+		{
+			return true;
+		}
+		return false;
+	}
+
+	public void deleteSessionFromDisk(int number)
+	{
+		if (File.Exists(GetSaveDataPathSession(number)))
+		{
+			File.Delete(GetSaveDataPathSession(number));
+		}
+	}
+
+	/// <summary>
+	/// Counts consecutive files from index 0. For example, files 0 and 1 present gives 2.
+	/// </summary>
+	public int getAvailableSessionNo()
+	{
+		int result = 0;
+		while (File.Exists(GetSaveDataPathSession(result)))
+		{
+			result++;
+		}
+		return result;
+	}
+}

@@ -47,16 +47,6 @@ namespace UnityEngine
 		{
 			return !(x == y);
 		}
-
-		public override bool Equals(object other)
-		{
-			return this == other as Object;
-		}
-
-		public override int GetHashCode()
-		{
-			return base.GetHashCode();
-		}
 	}
 
 	public class GameObject : Object

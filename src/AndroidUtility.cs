@@ -10,7 +10,7 @@ public static class AndroidUtility
 	{
 		using (AndroidJavaObject androidJavaObject = new AndroidJavaObject("com.seltalio.frisbee.UnityUtility"))
 		{
-			AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			using AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			using (AndroidJavaObject androidJavaObject2 = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
 				return androidJavaObject.Call<string>("getVersion", new object[1] { androidJavaObject2 });

@@ -57,7 +57,7 @@ public class CommandCenter
 		{
 			StartSessionIfCommandCenterEnabled();
 			UnityEngine.Object.DontDestroyOnLoad(getInstance().getConnectionGameObject());
-			getInstance().getConnectionGameObject().AddComponent<MonoBehaviour>()
+			getInstance().getConnectionGameObject().AddComponent<CommandCenterConnection>()
 				.StartCoroutine(checkIfCommandCenterIsEnabled());
 		}
 	}
@@ -124,7 +124,7 @@ public class CommandCenter
 		if (CommandCenterFileManager.getInstance().areSessionAvailableOnDisk() && getInstance().IsCommandCenterEnabled())
 		{
 			UnityEngine.Object.DontDestroyOnLoad(getInstance().getConnectionGameObject());
-			getInstance().getConnectionGameObject().AddComponent<MonoBehaviour>()
+			getInstance().getConnectionGameObject().AddComponent<CommandCenterConnection>()
 				.StartCoroutine(CommandCenterNet.getInstance().sendSessionsFromDiskToServer());
 		}
 	}

@@ -67,7 +67,7 @@ public class CommandCenterFileManager
 	{
 		string s = SecretKey;
 		byte[] bytes = Encoding.UTF8.GetBytes(s);
-		FileStream input = new FileStream(path, FileMode.Open);
+		using FileStream input = new FileStream(path, FileMode.Open);
 		BinaryReader binaryReader = new BinaryReader(input);
 		int count = binaryReader.ReadInt32();
 		byte[] a = binaryReader.ReadBytes(count);

@@ -71,8 +71,8 @@ public class CommandCenterNet
 	/// <summary>
 	/// Sends one file per run, then restarts on a new component for up to
 	/// MAX_NUMBER_OF_SESSIONS_TO_SEND (10) files in a row. After that COUNTER resets and the
-	/// connection object is destroyed. On an error reply the chain stops and the file stays on
-	/// disk.
+	/// connection object is destroyed. On an error reply the chain stops, COUNTER resets and the
+	/// file stays on disk.
 	/// </summary>
 	public IEnumerator sendSessionsFromDiskToServer()
 	{
@@ -91,6 +91,7 @@ public class CommandCenterNet
 			{
 				if (wwwPost.error != null)
 				{
+					COUNTER = 0;
 				}
 				else if (wwwPost.text.ToLower().Contains("200"))
 				{
@@ -99,7 +100,7 @@ public class CommandCenterNet
 					if (CommandCenterFileManager.getInstance().areSessionAvailableOnDisk() && COUNTER < MAX_NUMBER_OF_SESSIONS_TO_SEND)
 					{
 						UnityEngine.Object.DontDestroyOnLoad(CommandCenter.getInstance().getConnectionGameObject());
-						CommandCenter.getInstance().getConnectionGameObject().AddComponent<MonoBehaviour>()
+						CommandCenter.getInstance().getConnectionGameObject().AddComponent<CommandCenterConnection>()
 							.StartCoroutine(getInstance().sendSessionsFromDiskToServer());
 					}
 					else

@@ -186,7 +186,7 @@ public class CommandCenterSessionContainer
 	public void Send()
 	{
 		UnityEngine.Object.DontDestroyOnLoad(CommandCenter.getInstance().getConnectionGameObject());
-		CommandCenter.getInstance().getConnectionGameObject().AddComponent<MonoBehaviour>()
+		CommandCenter.getInstance().getConnectionGameObject().AddComponent<CommandCenterConnection>()
 			.StartCoroutine(CommandCenterNet.getInstance().SendSessionsToServer(this));
 	}
 

@@ -55,8 +55,17 @@ namespace UnityEngine
 		{
 		}
 
+		/// <summary>
+		/// As in Unity, only a class derived from MonoBehaviour can be added: asked for MonoBehaviour
+		/// itself, it logs and returns null.
+		/// </summary>
 		public T AddComponent<T>() where T : MonoBehaviour, new()
 		{
+			if (typeof(T) == typeof(MonoBehaviour))
+			{
+				Debug.Log("AddComponent: MonoBehaviour itself can't be added");
+				return null;
+			}
 			T component = new T();
 			component.gameObject = this;
 			return component;

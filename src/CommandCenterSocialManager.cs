@@ -1,8 +1,3 @@
-using System.CodeDom.Compiler;
-using System.Diagnostics.CodeAnalysis;
-using System.Runtime.CompilerServices;
-using System.Security.Cryptography;
-
 /// <summary>
 /// Reports social connection as ints for the container's social map. Both methods return 0 here.
 /// </summary>

@@ -100,12 +100,12 @@ public static class CommandCenterImplementation
 	public static void LogPlayedEvent(string world, string level, string frisbee, string medal, bool quit, int stars)
 	{
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		dictionary.Add("World", world);
-		dictionary.Add("Level", level);
-		dictionary.Add("Result", medal);
-		dictionary.Add("Stars", stars.ToString());
-		dictionary.Add("Frisbee", frisbee);
-		CommandCenter.getInstance().RegisterEvent("Played", dictionary);
+		dictionary.Add(EVENT_ARGKEY_WORLD, world);
+		dictionary.Add(EVENT_ARGKEY_LEVEL, level);
+		dictionary.Add(EVENT_ARGKEY_RESULT, medal);
+		dictionary.Add(EVENT_ARGKEY_STARS, stars.ToString());
+		dictionary.Add(EVENT_ARGKEY_FRISBEE, frisbee);
+		CommandCenter.getInstance().RegisterEvent(EVENT_PLAYED, dictionary);
 	}
 
 	/// <summary>
@@ -117,21 +117,21 @@ public static class CommandCenterImplementation
 		if (enterShop)
 		{
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
-			dictionary.Add("From", fromHere);
-			CommandCenter.getInstance().RegisterEvent("Visit Shop", dictionary);
+			dictionary.Add(EVENT_ARGKEY_FROM, fromHere);
+			CommandCenter.getInstance().RegisterEvent(EVENT_VISIT_SHOP, dictionary);
 		}
 		if (isPopup)
 		{
 			Dictionary<string, string> dictionary2 = new Dictionary<string, string>();
 			if (enterShop)
 			{
-				dictionary2.Add("Choice", "Accept");
+				dictionary2.Add(EVENT_ARGKEY_CHOICE, EVENT_ARGVALUE_ACCEPT);
 			}
 			else
 			{
-				dictionary2.Add("Choice", "Reject");
+				dictionary2.Add(EVENT_ARGKEY_CHOICE, EVENT_ARGVALUE_REJECT);
 			}
-			CommandCenter.getInstance().RegisterEvent("Shop Popup Choice", dictionary2);
+			CommandCenter.getInstance().RegisterEvent(EVENT_SHOP_POPUP_CHOICE, dictionary2);
 		}
 	}
 

@@ -8,12 +8,12 @@ public static class AndroidUtility
 	/// </summary>
 	public static string getVersion()
 	{
-		using (AndroidJavaObject androidJavaObject = new AndroidJavaObject("com.seltalio.frisbee.UnityUtility"))
+		using (AndroidJavaObject unityUtility = new AndroidJavaObject("com.seltalio.frisbee.UnityUtility"))
 		{
-			using AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-			using (AndroidJavaObject androidJavaObject2 = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+			using AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+			using (AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				return androidJavaObject.Call<string>("getVersion", new object[1] { androidJavaObject2 });
+				return unityUtility.Call<string>("getVersion", currentActivity);
 			}
 		}
 	}

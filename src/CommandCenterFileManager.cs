@@ -32,8 +32,7 @@ public class CommandCenterFileManager
 	private static string GetSaveDataPathSession(int locationNumber)
 	{
 		// For example, locationNumber 2 gives "<persistentDataPath>/sessionpath2".
-		string text = Application.persistentDataPath + "/sessionpath" + Convert.ToString(locationNumber);
-		return text;
+		return Application.persistentDataPath + "/sessionpath" + Convert.ToString(locationNumber);
 	}
 
 	private static bool ArraysAreEqual<T>(T[] a, T[] b)
@@ -62,53 +61,50 @@ public class CommandCenterFileManager
 	/// </summary>
 	private static string LoadSession(string path)
 	{
-		string s = SecretKey;
-		byte[] bytes = Encoding.UTF8.GetBytes(s);
+		byte[] keyBytes = Encoding.UTF8.GetBytes(SecretKey);
 		using FileStream input = new FileStream(path, FileMode.Open);
 		BinaryReader binaryReader = new BinaryReader(input);
-		int count = binaryReader.ReadInt32();
-		byte[] a = binaryReader.ReadBytes(count);
-		int count2 = binaryReader.ReadInt32();
-		byte[] b = binaryReader.ReadBytes(count2);
+		int hashLength = binaryReader.ReadInt32();
+		byte[] storedHash = binaryReader.ReadBytes(hashLength);
+		int payloadLength = binaryReader.ReadInt32();
+		byte[] payload = binaryReader.ReadBytes(payloadLength);
 		binaryReader.Close();
-		byte[] array = new byte[bytes.Length + b.Length];
-		Array.Copy(bytes, array, bytes.Length);
-		Array.Copy(b, 0, array, bytes.Length, b.Length);
-		SHA1 sHA = SHA1.Create();
-		byte[] b2 = sHA.ComputeHash(array);
-		if (!ArraysAreEqual(b2, a))
+		byte[] hashedBuffer = new byte[keyBytes.Length + payload.Length];
+		Array.Copy(keyBytes, hashedBuffer, keyBytes.Length);
+		Array.Copy(payload, 0, hashedBuffer, keyBytes.Length, payload.Length);
+		SHA1 sha1 = SHA1.Create();
+		byte[] computedHash = sha1.ComputeHash(hashedBuffer);
+		if (!ArraysAreEqual(computedHash, storedHash))
 		{
-			int num = path.LastIndexOf('/');
-			if (num >= 0 && num < path.Length - 1)
+			int lastSlash = path.LastIndexOf('/');
+			if (lastSlash >= 0 && lastSlash < path.Length - 1)
 			{
-				num++;
-				path.Substring(num);
+				lastSlash++;
+				path.Substring(lastSlash);
 			}
 			throw new IOException("Data is corrupted");
 		}
-		return Encoding.UTF8.GetString(b);
+		return Encoding.UTF8.GetString(payload);
 	}
 
 	private static void SaveSession(string dataString, string path)
 	{
-		byte[] bytes = Encoding.UTF8.GetBytes(dataString);
-		int num = 0;
-		int num2 = bytes.Length;
-		byte[] bytes2 = Encoding.UTF8.GetBytes(SecretKey);
+		byte[] payload = Encoding.UTF8.GetBytes(dataString);
+		byte[] keyBytes = Encoding.UTF8.GetBytes(SecretKey);
 		// The key bytes go before the payload in the hashed buffer. LoadSession builds its buffer
 		// in the same order, or every file would read as corrupted.
-		byte[] array = new byte[bytes2.Length + num2];
-		Array.Copy(bytes2, array, bytes2.Length);
-		Array.Copy(bytes, num, array, bytes2.Length, num2);
-		SHA1 sHA = SHA1.Create();
-		byte[] value = sHA.ComputeHash(array);
+		byte[] hashedBuffer = new byte[keyBytes.Length + payload.Length];
+		Array.Copy(keyBytes, hashedBuffer, keyBytes.Length);
+		Array.Copy(payload, 0, hashedBuffer, keyBytes.Length, payload.Length);
+		SHA1 sha1 = SHA1.Create();
+		byte[] hash = sha1.ComputeHash(hashedBuffer);
 		// FileMode.Create overwrites any file already at this path.
 		FileStream output = new FileStream(path, FileMode.Create);
 		BinaryWriter binaryWriter = new BinaryWriter(output);
-		binaryWriter.Write(value.Length);
-		binaryWriter.Write(value);
-		binaryWriter.Write(num2);
-		binaryWriter.Write(bytes, num, num2);
+		binaryWriter.Write(hash.Length);
+		binaryWriter.Write(hash);
+		binaryWriter.Write(payload.Length);
+		binaryWriter.Write(payload, 0, payload.Length);
 		output.Close();
 	}
 
@@ -123,8 +119,7 @@ public class CommandCenterFileManager
 	{
 		// Reads the highest index, so batches are resent newest first. With no files saved, the
 		// index is -1 and opening the file throws.
-		string result = LoadSession(GetSaveDataPathSession(getAvailableSessionNo() - 1));
-		return result;
+		return LoadSession(GetSaveDataPathSession(getAvailableSessionNo() - 1));
 	}
 
 	public bool areSessionAvailableOnDisk()

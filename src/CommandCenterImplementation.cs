@@ -142,14 +142,12 @@ public static class CommandCenterImplementation
 	/// </summary>
 	public static void LogEventWithSeveralParameters(string eventName, string argKeys, string argValues)
 	{
-		char[] separator = new char[1] { ';' };
-		string[] array = argKeys.Split(separator);
-		char[] separator2 = new char[1] { ';' };
-		string[] array2 = argValues.Split(separator2);
+		string[] keys = argKeys.Split(';');
+		string[] values = argValues.Split(';');
 		Dictionary<string, string> dictionary = new Dictionary<string, string>();
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < keys.Length; i++)
 		{
-			dictionary.Add(array[i], array2[i]);
+			dictionary.Add(keys[i], values[i]);
 		}
 		CommandCenter.getInstance().RegisterEvent(eventName, dictionary);
 	}

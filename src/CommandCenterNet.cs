@@ -37,7 +37,7 @@ public class CommandCenterNet
 		// The JSON is built before the clear below, which empties the live container. Saving to
 		// disk first keeps the batch if the request fails or the app exits.
 		string JSONsession = JsonMapper.ToJson(session);
-		UnityEngine.Debug.Log("CommandCenter : " + JSONsession);
+		Debug.Log("CommandCenter : " + JSONsession);
 		fileManager.saveSessionToDisk(session);
 		session.clearDataAfterSendToServer();
 		if (CommandCenter.getInstance().IsCommandCenterEnabled())

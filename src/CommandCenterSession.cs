@@ -167,16 +167,15 @@ public class CommandCenterSession
 	private string getSystemOSVersion()
 	{
 		string operatingSystem = SystemInfo.operatingSystem;
-		string text = string.Empty;
-		string text2 = operatingSystem;
-		foreach (char c in text2)
+		string version = string.Empty;
+		foreach (char c in operatingSystem)
 		{
 			if (char.IsNumber(c) || c.Equals('.'))
 			{
-				text += c;
+				version += c;
 			}
 		}
-		return text;
+		return version;
 	}
 
 	public void addEvent(CommandCenterEvent e)

@@ -211,9 +211,8 @@ public class CommandCenterSessionContainer
 	private string getSystemPlatform()
 	{
 		string operatingSystem = SystemInfo.operatingSystem;
-		string text = string.Empty;
-		string text2 = operatingSystem;
-		foreach (char c in text2)
+		string platform = string.Empty;
+		foreach (char c in operatingSystem)
 		{
 			if (char.IsNumber(c))
 			{
@@ -221,10 +220,10 @@ public class CommandCenterSessionContainer
 			}
 			if (char.IsLetter(c))
 			{
-				text += c;
+				platform += c;
 			}
 		}
-		return text;
+		return platform;
 	}
 
 	public void addSession(CommandCenterSession s)
